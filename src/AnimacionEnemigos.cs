@@ -1,0 +1,32 @@
+using UnityEngine;
+
+
+
+public class AnimacionEnemigos : MonoBehaviour
+
+
+{
+
+    // Start is called before the first frame update
+
+    void Start()
+
+    {
+
+        
+
+    }
+
+
+
+    // Update is called once per frame
+
+    void Update()
+
+    {
+
+        
+
+    }
+
+}

@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// Payload for EnArmaRecargada.
+/// </summary>
+public class ArmaRecargadaEventArgs : EventArgs
+{
+    public Arma arma;
+}

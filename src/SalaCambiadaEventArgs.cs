@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// Carries the room just entered.
+/// </summary>
+public class SalaCambiadaEventArgs : EventArgs
+{
+    public Sala sala;
+}

@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// Payload for EnSetArmaActiva.
+/// </summary>
+public class SetArmaActivaEventArgs : EventArgs
+{
+    public Arma arma;
+}
