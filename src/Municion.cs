@@ -132,7 +132,7 @@ public class Municion : MonoBehaviour, IDisparable
         {
             trailRenderer.gameObject.SetActive(true);
             trailRenderer.emitting = true;
-            trailRenderer.material = detallesMunicion.materialMunicion;
+            trailRenderer.material = detallesMunicion.materialTrazoMunicion;
             trailRenderer.startWidth = detallesMunicion.anchoInicialTrazoMunicion;
             trailRenderer.endWidth = detallesMunicion.anchoFinalTrazoMunicion;
             trailRenderer.time = detallesMunicion.tiempoTrazoMunicion;
