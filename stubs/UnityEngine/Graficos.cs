@@ -54,6 +54,11 @@ namespace UnityEngine
             valores[name] = value;
         }
 
+        public bool HasProperty(string name)
+        {
+            return valores.ContainsKey(name);
+        }
+
         public float GetFloat(string name)
         {
             return valores.TryGetValue(name, out float valor) ? valor : 0f;
