@@ -76,6 +76,7 @@ public static class Juego
         Anfitrion.Fijar(GameManager.Instance, "indiceActualListaNivelesDungeon", nivel);
         Hasta(() => Mensaje().StartsWith("NIVEL"));
         Hasta(() => Mensaje() == "");
+        Frames(1);
     }
 
     public static string[] Escenas => SceneManager.EscenasCargadas;

@@ -184,4 +184,259 @@ public class Trabajos
         Assert.Equal("MainMenuScene", Escenas[0]);
         Assert.Equal(1f, Time.timeScale);
     }
+
+    private static bool Bandera(Animator animator, int parametro) => animator.GetBool(parametro);
+
+    [Fact]
+    public void Job07_WalkAndIdle()
+    {
+        Jugar();
+        Sostener("d");
+        Frames(3);
+        Vector3 inicio = Jugador.transform.position;
+        Frames(10);
+        Assert.Equal(new Vector2(8f, 0f), Jugador.GetComponent<Rigidbody2D>().velocity);
+        Assert.Equal(inicio.x + 10 * 8f * 0.02f, Jugador.transform.position.x, 3);
+        Assert.True(Bandera(Jugador.animator, Settings.isMoving));
+        Assert.False(Bandera(Jugador.animator, Settings.isIdle));
+
+        Sostener("w");
+        Frames(2);
+        Assert.Equal(new Vector2(5.6f, 5.6f), Jugador.GetComponent<Rigidbody2D>().velocity);
+
+        Soltar("d", "w");
+        Frames(2);
+        Vector3 parado = Jugador.transform.position;
+        Frames(5);
+        Assert.Equal(parado, Jugador.transform.position);
+        Assert.Equal(Vector2.zero, Jugador.GetComponent<Rigidbody2D>().velocity);
+        Assert.True(Bandera(Jugador.animator, Settings.isIdle));
+        Assert.False(Bandera(Jugador.animator, Settings.isMoving));
+    }
+
+    [Fact]
+    public void Job08_Roll()
+    {
+        Jugar();
+        ControlPersonaje control = Jugador.controlPersonaje;
+        Sostener("d");
+        Frames(1);
+        Vector3 inicio = Jugador.transform.position;
+        Tecla("space");
+        Soltar("d");
+        Assert.True(control.isPersonajeRolling);
+        Frames(1);
+        Assert.True(Bandera(Jugador.animator, Settings.rollRight));
+        Hasta(() => !control.isPersonajeRolling, 50);
+        Assert.Equal(inicio + new Vector3(3f, 0f, 0f), Jugador.transform.position);
+
+        // Enfriamiento: otro roll enseguida no sale
+        Sostener("d");
+        Tecla("space");
+        Assert.False(control.isPersonajeRolling);
+        Soltar("d");
+
+        // Un choque corta el roll antes de su destino
+        CaminarHasta(new Vector3(8.5f, 8f, 0f));
+        Input.MoverRaton(Screen.width, Screen.height);
+        Tecla("t");
+        Assert.Single(Enemigos);
+        Frames(60);
+        Vector3 antes = Jugador.transform.position;
+        Sostener("d");
+        Tecla("space");
+        Soltar("d");
+        Hasta(() => !control.isPersonajeRolling, 50);
+        Assert.True(Jugador.transform.position.x < antes.x + 2.5f);
+    }
+
+    [Fact]
+    public void Job09_Aim()
+    {
+        Jugar();
+        Transform pivote = Jugador.GetComponentsInChildren<Transform>().First(t => t.name == "PuntoRotacionArma");
+        Apuntar(new Vector2(-1f, 0f));
+        Assert.Equal(180f, Mathf.Abs(pivote.eulerAngles.z), 1);
+        Assert.Equal(-1f, pivote.localScale.y);
+        Assert.Equal(new[] { "aimLeft" }, Jugador.animator.ParametrosActivos().Where(p => p.StartsWith("aim")));
+
+        Apuntar(new Vector2(1f, 1.2f));
+        Assert.Equal(50.2f, pivote.eulerAngles.z, 0);
+        Assert.Equal(1f, pivote.localScale.y);
+        Assert.Equal(new[] { "aimUpRight" }, Jugador.animator.ParametrosActivos().Where(p => p.StartsWith("aim")));
+    }
+
+    private static Municion[] Balas => Object.FindObjectsOfType<Municion>();
+
+    [Fact]
+    public void Job10_Fire()
+    {
+        Jugar();
+        Apuntar(new Vector2(1f, 0f));
+        Input.PulsarTecla(KeyCode.Mouse0);
+        Frames(1);
+        Municion bala = Balas.Single();
+        Vector3 salida = bala.transform.position;
+        Frames(10);
+        Vector3 recorrido = bala.transform.position - salida;
+        Assert.Equal(10 * 20f * 0.02f, recorrido.magnitude, 2);
+        Assert.True(Mathf.Abs(recorrido.y) < recorrido.x * 0.04f);
+        Frames(39);
+        Input.SoltarTecla(KeyCode.Mouse0);
+        Assert.InRange(Balas.Length, 5, 6);
+        Frames(60);
+        Assert.Empty(Balas);
+
+        // Un impacto baja la vida del enemigo
+        Tecla("t");
+        Enemigo enemigo = Enemigos.Single();
+        int vidaEnemigo = -1;
+        enemigo.GetComponent<EventoVida>().EnVidaCambia += (e, args) => vidaEnemigo = args.cantidadVida;
+        Frames(1);
+        Apuntar(enemigo.transform.position - Jugador.transform.position);
+        Tecla("mouse0");
+        Hasta(() => vidaEnemigo < 20, 100);
+        Assert.Equal(10, vidaEnemigo);
+
+        // El rifle gasta munición del cargador y de la reserva
+        Tecla("2");
+        Frames(15);
+        Tecla("mouse0");
+        Frames(2);
+        Arma rifle = Jugador.armaActiva.GetArmaActual();
+        Assert.Equal(5, rifle.municionRestanteEnCargador);
+        Assert.Equal(29, rifle.municionRestanteArma);
+    }
+
+    private static void Disparar(int veces)
+    {
+        for (int i = 0; i < veces; i++)
+        {
+            Tecla("mouse0");
+            Frames(10);
+        }
+    }
+
+    [Fact]
+    public void Job11_Reload()
+    {
+        Jugar();
+        Apuntar(new Vector2(1f, 0f));
+        Tecla("2");
+        Arma rifle = Jugador.armaActiva.GetArmaActual();
+        Disparar(2);
+        Tecla("r");
+        Assert.True(rifle.isArmaRecargando);
+        Frames(70);
+        Assert.True(rifle.isArmaRecargando);
+        Frames(10);
+        Assert.False(rifle.isArmaRecargando);
+        Assert.Equal(6, rifle.municionRestanteEnCargador);
+        Assert.Equal(28, rifle.municionRestanteArma);
+
+        // Un cargador vacío pide la recarga al disparar
+        Disparar(7);
+        Assert.True(rifle.isArmaRecargando);
+        Frames(80);
+        Assert.Equal(6, rifle.municionRestanteEnCargador);
+        Assert.Equal(22, rifle.municionRestanteArma);
+
+        // Recarga interrumpida por la de otra arma: al volver al rifle sigue donde iba
+        Disparar(1);
+        Tecla("r");
+        Frames(25);
+        Tecla("1");
+        Disparar(1);
+        Tecla("r");
+        Frames(60);
+        Assert.True(rifle.isArmaRecargando);
+        Tecla("2");
+        Frames(30);
+        Assert.True(rifle.isArmaRecargando);
+        Frames(10);
+        Assert.False(rifle.isArmaRecargando);
+        Assert.Equal(6, rifle.municionRestanteEnCargador);
+    }
+
+    [Fact]
+    public void Job12_SwitchWeapon()
+    {
+        Jugar();
+        ArmaActiva armaActiva = Jugador.armaActiva;
+        SpriteRenderer spriteArma = Jugador.GetComponentsInChildren<SpriteRenderer>().First(s => s.name == "Arma");
+        Assert.Equal("Pistola", armaActiva.GetArmaActual().detallesArma.nombreArma);
+
+        Input.GirarRueda(1f);
+        Frames(1);
+        Assert.Equal("Rifle", armaActiva.GetArmaActual().detallesArma.nombreArma);
+        Input.GirarRueda(1f);
+        Frames(1);
+        Assert.Equal("Pistola", armaActiva.GetArmaActual().detallesArma.nombreArma);
+        Input.GirarRueda(-1f);
+        Frames(1);
+        Assert.Equal("Rifle", armaActiva.GetArmaActual().detallesArma.nombreArma);
+        Tecla("1");
+        Assert.Equal("Pistola", armaActiva.GetArmaActual().detallesArma.nombreArma);
+        Tecla("3");
+        Assert.Equal("Pistola", armaActiva.GetArmaActual().detallesArma.nombreArma);
+
+        Tecla("2");
+        Tecla("minus");
+        Assert.Equal(new[] { "Rifle", "Pistola" }, Jugador.listaArmas.Select(a => a.detallesArma.nombreArma));
+        Assert.Equal(new[] { 1, 2 }, Jugador.listaArmas.Select(a => a.listaPosicionArma));
+        Assert.Equal("Rifle", armaActiva.GetArmaActual().detallesArma.nombreArma);
+        Assert.Equal("Rifle", spriteArma.sprite.name);
+        Assert.Equal(4, spriteArma.GetComponent<PolygonCollider2D>().points.Length);
+        Assert.Equal(armaActiva.GetArmaActual().detallesArma.posicionDisparoArma, spriteArma.transform.GetComponentsInChildren<Transform>()[1].localPosition);
+    }
+
+    [Fact]
+    public void Job13_WeaponHud()
+    {
+        Jugar();
+        Apuntar(new Vector2(1f, 0f));
+        Assert.Equal("(1)PISTOLA", Texto("TextoNombreArma").text);
+        Assert.Equal("MUNICION INFINITA", Texto("MunicionRestanteTexto").text);
+        Assert.Equal(8, Object.FindObjectsOfType<Transform>().Count(t => t.name == "IconoMunicion(Clone)"));
+
+        Tecla("2");
+        Frames(1);
+        Assert.Equal("(2)RIFLE", Texto("TextoNombreArma").text);
+        Assert.Equal("30 / 30", Texto("MunicionRestanteTexto").text);
+        Assert.Equal(6, Object.FindObjectsOfType<Transform>().Count(t => t.name == "IconoMunicion(Clone)"));
+
+        Disparar(6);
+        Assert.Equal("24 / 30", Texto("MunicionRestanteTexto").text);
+        Assert.Equal(0, Object.FindObjectsOfType<Transform>().Count(t => t.name == "IconoMunicion(Clone)"));
+        Assert.Equal("ILLO RECARGA", Texto("TextoRecargar").text);
+        Frames(15);
+        Assert.Equal("", Texto("TextoRecargar").text);
+
+        Tecla("r");
+        Frames(20);
+        Transform barra = Object.FindObjectsOfType<Transform>().First(t => t.name == "BarraRecarga");
+        float ancho = barra.localScale.x;
+        Frames(20);
+        Assert.True(barra.localScale.x > ancho && ancho > 0f);
+        Assert.Equal(Color.red, Object.FindObjectsOfType<UnityEngine.UI.Image>().First(i => i.name == "ImagenBarra").color);
+        Frames(40);
+        Assert.Equal(1f, barra.localScale.x);
+        Assert.Equal(Color.green, Object.FindObjectsOfType<UnityEngine.UI.Image>().First(i => i.name == "ImagenBarra").color);
+        Assert.Equal(6, Object.FindObjectsOfType<Transform>().Count(t => t.name == "IconoMunicion(Clone)"));
+    }
+
+    [Fact]
+    public void Job14_HeartsHud()
+    {
+        Jugar();
+        int Corazones() => Object.FindObjectsOfType<Transform>().Count(t => t.name == "Corazon(Clone)");
+        Assert.Equal(5, Corazones());
+        Jugador.vida.RecibirDano(30);
+        Frames(1);
+        Assert.Equal(4, Corazones());
+        Frames(60);
+        Jugador.vida.RecibirDano(45);
+        Frames(1);
+        Assert.Equal(2, Corazones());
+    }
 }
