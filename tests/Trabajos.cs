@@ -219,9 +219,8 @@ public class Trabajos
     {
         Jugar();
         ControlPersonaje control = Jugador.controlPersonaje;
-        Sostener("d");
-        Frames(1);
         Vector3 inicio = Jugador.transform.position;
+        Sostener("d");
         Tecla("space");
         Soltar("d");
         Assert.True(control.isPersonajeRolling);
