@@ -185,6 +185,8 @@ public class Trabajos
         Assert.Equal(1f, Time.timeScale);
     }
 
+    private static void Cerca(Vector3 esperado, Vector3 real) => Assert.True(Vector3.Distance(esperado, real) < 0.01f, esperado + " != " + real);
+
     private static bool Bandera(Animator animator, int parametro) => animator.GetBool(parametro);
 
     [Fact]
@@ -437,5 +439,216 @@ public class Trabajos
         Jugador.vida.RecibirDano(45);
         Frames(1);
         Assert.Equal(2, Corazones());
+    }
+
+    [Fact]
+    public void Job15_ContactDamage()
+    {
+        Jugar();
+        System.Collections.Generic.List<(int frame, int vida)> golpes = new System.Collections.Generic.List<(int, int)>();
+        Jugador.eventoVida.EnVidaCambia += (e, args) => golpes.Add((Motor.frame, args.cantidadVida));
+        Tecla("t");
+        Assert.Equal(Jugador.transform.position, Enemigos.Single().transform.position);
+        Frames(75);
+        Assert.Equal(new[] { 90, 80 }, golpes.Select(g => g.vida));
+        Assert.True(golpes[1].frame - golpes[0].frame >= 50);
+    }
+
+    /// <summary>
+    /// Well inside a wall cell: a path may graze a wall's corner, not cross it.
+    /// </summary>
+    private static bool EnMuro(Sala sala, Vector3 posicion)
+    {
+        Vector3Int celda = sala.salaInstanciada.grid.WorldToCell(posicion);
+        Vector3 dentro = posicion - sala.salaInstanciada.grid.CellToWorld(celda);
+        return sala.salaInstanciada.decoration1Tilemap.GetTile(celda) != null && dentro.x > 0.2f && dentro.x < 0.8f && dentro.y > 0.2f && dentro.y < 0.8f;
+    }
+
+    [Fact]
+    public void Job16_EnemyWaves()
+    {
+        Jugar();
+        EntrarEn("pasillo1");
+        EntrarEn("sala");
+        Sala sala = Salas["sala"];
+        Puerta[] puertas = sala.salaInstanciada.GetComponentsInChildren<Puerta>();
+        Assert.All(puertas, p => Assert.True(p.GetComponentsInChildren<BoxCollider2D>()[1].enabled));
+        Assert.Equal(GameState.atacandoEnemigos, GameManager.Instance.gameState);
+
+        // Nunca más enemigos a la vez que el tope (2)
+        Hasta(() => Enemigos.Length == 2, 300);
+        for (int i = 0; i < 150; i++)
+        {
+            Frames(1);
+            Assert.True(Enemigos.Length <= 2);
+        }
+
+        // Cada uno con la vida de su nivel (20), y al morir todos se desbloquean las puertas tras 1 s
+        int muertos = 0;
+        while (!sala.estaLimpiaDeEnemigos)
+        {
+            foreach (Enemigo enemigo in Enemigos)
+            {
+                enemigo.GetComponent<Vida>().RecibirDano(19);
+                Frames(1);
+                Assert.True(enemigo != null);
+                enemigo.GetComponent<Vida>().RecibirDano(1);
+                Frames(1);
+                Assert.True(enemigo == null);
+                muertos++;
+            }
+            Frames(1);
+        }
+        Assert.InRange(muertos, 2, 3);
+        Assert.Equal(GameState.bossStage, GameManager.Instance.gameState);
+        Assert.All(puertas, p => Assert.True(p.GetComponentsInChildren<BoxCollider2D>()[1].enabled));
+        Frames(52);
+        Assert.All(puertas, p => Assert.False(p.GetComponentsInChildren<BoxCollider2D>()[1].enabled));
+    }
+
+    [Fact]
+    public void Job17_EnemyChase()
+    {
+        Jugar();
+        EntrarEn("pasillo1");
+        EntrarEn("sala");
+        Sala sala = Salas["sala"];
+        Hasta(() => Enemigos.Length > 0, 300);
+        Enemigo enemigo = Enemigos[0];
+        // El personaje se pone al otro lado del muro
+        float xMuro = sala.limiteInferior.x + 7.5f;
+        CaminarHasta(new Vector3(enemigo.transform.position.x < xMuro ? xMuro + 3f : xMuro - 3f, sala.limiteInferior.y + 5.5f, 0f));
+        bool seMovio = false;
+        Hasta(() =>
+        {
+            Assert.False(EnMuro(sala, enemigo.transform.position));
+            seMovio |= enemigo.animator.GetBool(Settings.isMoving);
+            Assert.Equal(enemigo.transform.position.x < Jugador.transform.position.x, enemigo.animator.GetBool(Settings.aimRight) || !seMovio);
+            return Vector3.Distance(enemigo.transform.position, Jugador.transform.position) < 1f;
+        }, 600);
+        Assert.True(seMovio);
+
+        // Fuera de su alcance, idle
+        CaminarHasta(Centro(Salas["pasillo1"]));
+        CaminarHasta(Centro(Salas["entrada"]));
+        Frames(5);
+        Assert.True(enemigo.animator.GetBool(Settings.isIdle));
+        Assert.False(enemigo.animator.GetBool(Settings.isMoving));
+    }
+
+    [Fact]
+    public void Job18_Doors()
+    {
+        Jugar();
+        Sala entrada = Salas["entrada"];
+        Puerta puerta = entrada.salaInstanciada.GetComponentsInChildren<Puerta>().Single();
+        Animator animator = puerta.GetComponent<Animator>();
+        Assert.False(animator.GetBool(Settings.open));
+        EntrarEn("pasillo1");
+        Assert.True(animator.GetBool(Settings.open));
+
+        EntrarEn("sala");
+        Puerta[] puertas = Salas["sala"].salaInstanciada.GetComponentsInChildren<Puerta>();
+        Assert.All(puertas, p => Assert.False(p.GetComponent<Animator>().GetBool(Settings.open)));
+        Assert.All(puertas, p => Assert.False(p.GetComponent<BoxCollider2D>().enabled));
+        LimpiarSala("sala");
+        Frames(55);
+        // La puerta por la que entró vuelve a abrirse; las otras se abren al llegar a ellas
+        Assert.Single(puertas, p => p.GetComponent<Animator>().GetBool(Settings.open));
+        Assert.All(puertas, p => Assert.True(p.GetComponent<BoxCollider2D>().enabled != p.GetComponent<Animator>().GetBool(Settings.open)));
+        EntrarEn("pasillo2");
+        Assert.Equal(2, puertas.Count(p => p.GetComponent<Animator>().GetBool(Settings.open)));
+    }
+
+    [Fact]
+    public void Job19_Lighting()
+    {
+        Empezar();
+        Program.Pulsar("PlayGame");
+        Frames(3);
+        UnityEngine.Tilemaps.TilemapRenderer suelo = Salas["entrada"].salaInstanciada.groundTilemap.GetComponent<UnityEngine.Tilemaps.TilemapRenderer>();
+        SpriteRenderer puerta = Salas["entrada"].salaInstanciada.GetComponentsInChildren<Puerta>().Single().GetComponent<SpriteRenderer>();
+        float alpha = suelo.material.GetFloat("Alpha_Slider");
+        Assert.InRange(alpha, 0.05f, 0.2f);
+        Assert.Same(suelo.material, Salas["entrada"].salaInstanciada.frontTilemap.GetComponent<UnityEngine.Tilemaps.TilemapRenderer>().material);
+        Frames(5);
+        Assert.True(suelo.material.GetFloat("Alpha_Slider") > alpha);
+        Assert.True(puerta.material.GetFloat("Alpha_Slider") > 0.05f);
+        Frames(30);
+        Assert.Same(Anfitrion.recursos.litMaterial, suelo.material);
+        Assert.Same(Anfitrion.recursos.litMaterial, puerta.material);
+        Assert.True(Salas["entrada"].estaIluminada);
+        Assert.False(Salas["pasillo1"].estaIluminada);
+        Assert.Equal(0f, Anfitrion.recursos.materialAtenuado.GetFloat("Alpha_Slider"));
+        Assert.Same(Anfitrion.recursos.materialAtenuado, Salas["pasillo1"].salaInstanciada.groundTilemap.GetComponent<UnityEngine.Tilemaps.TilemapRenderer>().material);
+
+        Hasta(() => Mensaje().StartsWith("NIVEL"));
+        Hasta(() => Mensaje() == "");
+        Frames(1);
+        EntrarEn("pasillo1");
+        Assert.True(Salas["pasillo1"].estaIluminada);
+        Frames(30);
+        Assert.Same(Anfitrion.recursos.litMaterial, Salas["pasillo1"].salaInstanciada.groundTilemap.GetComponent<UnityEngine.Tilemaps.TilemapRenderer>().material);
+    }
+
+    [Fact]
+    public void Job20_CameraMinimapCursor()
+    {
+        Jugar();
+        Apuntar(new Vector2(1f, -1f));
+        Sostener("w");
+        Frames(10);
+        Soltar("w");
+        Frames(25);
+        Transform Objeto(string nombre) => Object.FindObjectsOfType<Transform>().First(t => t.name == nombre);
+        Vector3 jugador = Jugador.transform.position;
+        Vector3 cursor = Objeto("CursorTarget").position;
+        Cerca(HelperUtilities.GetPosicionMouseWorld(), cursor);
+        Cerca((jugador + cursor) / 2f, Objeto("CinemachineTarget").position);
+        Cerca(jugador, Objeto("PersonajeMiniMap").position);
+        Assert.Equal("IconoMiniMapa_Zoe", Objeto("PersonajeMiniMap").GetComponent<SpriteRenderer>().sprite.name);
+        Cerca(new Vector3(jugador.x, jugador.y, 0f), Objeto("CamaraMiniMap").position);
+        Cerca(Input.mousePosition, Objeto("ScreenCursor").position);
+        Assert.False(Cursor.visible);
+    }
+
+    [Fact]
+    public void Job21_TestSpawn()
+    {
+        Jugar();
+        Apuntar(new Vector2(5f, 3f));
+        Tecla("t");
+        Assert.Equal(new Vector3(12f, 8f, 0f), Enemigos.Single().transform.position);
+        Apuntar(new Vector2(-2f, -1f));
+        Tecla("t");
+        Assert.Equal(2, Enemigos.Length);
+        Assert.Contains(Enemigos, e => e.transform.position == new Vector3(3f, 3f, 0f));
+        EntrarEn("pasillo1");
+        Assert.Empty(Enemigos);
+    }
+
+    [Fact]
+    public void Job22_AssetChecks()
+    {
+        Empezar();
+        DetallesEnemigoSO enemigo = ScriptableObject.CreateInstance<DetallesEnemigoSO>();
+        enemigo.name = "DetallesEnemigo_Roto";
+        enemigo.nombreEnemigo = "";
+        enemigo.distanciaAggro = 0f;
+        enemigo.arrayDetallesVidaEnemigo = new DetallesVidaEemigo[0];
+        enemigo.esInmuneDespuesGolpe = true;
+        string[] lineas = Salida(() => Motor.EnviarMensaje(enemigo, "OnValidate")).Split('\n', System.StringSplitOptions.RemoveEmptyEntries);
+        Assert.Equal(5, lineas.Length);
+        foreach (string campo in new[] { "nombreEnemigo", "prefabEnemigo", "distanciaAggro", "arrayDetallesVidaEnemigo", "tiempoDeInmunidad" })
+        {
+            Assert.Contains(lineas, l => l.Contains(campo) && l.Contains("DetallesEnemigo_Roto"));
+        }
+        Assert.Equal("", Salida(() => Motor.EnviarMensaje(Anfitrion.esqueleto, "OnValidate")));
+
+        MiniMap miniMap = new GameObject("MiniMapSinIcono").AddComponent<MiniMap>();
+        Assert.Contains("personajeMiniMap", Salida(() => Motor.EnviarMensaje(miniMap, "OnValidate")));
+        Puerta puerta = new GameObject("PuertaSinCollider").AddComponent<Puerta>();
+        Assert.Contains("doorCollider", Salida(() => Motor.EnviarMensaje(puerta, "OnValidate")));
+        Assert.Contains("PuertaSinCollider", Salida(() => Motor.EnviarMensaje(puerta, "OnValidate")));
     }
 }
