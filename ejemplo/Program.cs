@@ -13,9 +13,12 @@ using Object = UnityEngine.Object;
 
 public static class Program
 {
-    public static void Main()
+    /// <summary>
+    /// An optional argument seeds Random, so that a game can be played again the same way.
+    /// </summary>
+    public static void Main(string[] args)
     {
-        Anfitrion.Preparar(Environment.TickCount);
+        Anfitrion.Preparar(args.Length > 0 ? int.Parse(args[0]) : Environment.TickCount);
         string linea;
         while (!Application.haSalido && (linea = Console.ReadLine()) != null)
         {
