@@ -179,7 +179,7 @@ namespace UnityEngine
         /// </summary>
         public static float Range(float minInclusive, float maxInclusive)
         {
-            return minInclusive + (float)generador.NextDouble() * (maxInclusive - minInclusive);
+            return minInclusive + (float)(generador.Next() / (double)(int.MaxValue - 1)) * (maxInclusive - minInclusive);
         }
     }
 }
