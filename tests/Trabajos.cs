@@ -630,6 +630,14 @@ public class Trabajos
     [Fact]
     public void Job22_AssetChecks()
     {
+        // Componentes de prefabs, fuera de toda escena, como los valida el editor
+        Motor.Reiniciar(1);
+        MiniMap miniMap = new GameObject("MiniMapSinIcono").AddComponent<MiniMap>();
+        Assert.Contains("personajeMiniMap", Salida(() => Motor.EnviarMensaje(miniMap, "OnValidate")));
+        Puerta puerta = new GameObject("PuertaSinCollider").AddComponent<Puerta>();
+        Assert.Contains("doorCollider", Salida(() => Motor.EnviarMensaje(puerta, "OnValidate")));
+        Assert.Contains("PuertaSinCollider", Salida(() => Motor.EnviarMensaje(puerta, "OnValidate")));
+
         Empezar();
         DetallesEnemigoSO enemigo = ScriptableObject.CreateInstance<DetallesEnemigoSO>();
         enemigo.name = "DetallesEnemigo_Roto";
@@ -644,11 +652,5 @@ public class Trabajos
             Assert.Contains(lineas, l => l.Contains(campo) && l.Contains("DetallesEnemigo_Roto"));
         }
         Assert.Equal("", Salida(() => Motor.EnviarMensaje(Anfitrion.esqueleto, "OnValidate")));
-
-        MiniMap miniMap = new GameObject("MiniMapSinIcono").AddComponent<MiniMap>();
-        Assert.Contains("personajeMiniMap", Salida(() => Motor.EnviarMensaje(miniMap, "OnValidate")));
-        Puerta puerta = new GameObject("PuertaSinCollider").AddComponent<Puerta>();
-        Assert.Contains("doorCollider", Salida(() => Motor.EnviarMensaje(puerta, "OnValidate")));
-        Assert.Contains("PuertaSinCollider", Salida(() => Motor.EnviarMensaje(puerta, "OnValidate")));
     }
 }
