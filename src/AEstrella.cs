@@ -8,9 +8,9 @@ using UnityEngine;
 public static class AEstrella
 {
     /// <summary>
-    /// World positions of the cell centres to walk from the start cell to the end cell, the first
-    /// one on top; null when either cell is outside the room or no path exists. Cells are in the
-    /// room grid's coordinates.
+    /// World positions of the cell centres to walk from the start cell (left out, the enemy is
+    /// already there) to the end cell, the first one on top; null when either cell is outside the
+    /// room or no path exists. Cells are in the room grid's coordinates.
     /// </summary>
     public static Stack<Vector3> ConstruirRuta(Sala sala, Vector3Int celdaInicio, Vector3Int celdaFin)
     {
@@ -106,7 +106,7 @@ public static class AEstrella
         Grid grid = sala.salaInstanciada.grid;
         Vector3 mitadCelda = grid.cellSize * 0.5f;
 
-        for (Node nodo = nodoFin; nodo != null; nodo = nodo.parentNode)
+        for (Node nodo = nodoFin; nodo.parentNode != null; nodo = nodo.parentNode)
         {
             Vector3Int celda = new Vector3Int(nodo.gridPosition.x + sala.limiteInferiorPlantilla.x, nodo.gridPosition.y + sala.limiteInferiorPlantilla.y, 0);
 

@@ -50,7 +50,7 @@ public class UIVida : MonoBehaviour
 
         // Compute how many numbers of hearts out of 5 to display 
         // Número de corazones de un personaje 
-        int bactualMenos5Corazones = Mathf.CeilToInt(((eventoVidaArgs.porcentajeVida * 100) / 20f));
+        int bactualMenos5Corazones = Mathf.CeilToInt(eventoVidaArgs.porcentajeVida * 5);
 
 
         // Cada corazón representa un 20% de la vida del personaje

@@ -205,7 +205,7 @@ public class Reglas
 
         // De un lado del muro (x = 7, y de 3 a 8) al otro
         List<Vector3Int> ruta = AEstrella.ConstruirRuta(sala, Celda(4, 5), Celda(10, 5)).Select(CeldaDe).ToList();
-        Assert.Equal(Celda(4, 5), ruta.First());
+        Assert.NotEqual(Celda(4, 5), ruta.First());
         Assert.Equal(Celda(10, 5), ruta.Last());
         Assert.DoesNotContain(ruta, EsMuro);
         Assert.All(ruta.Zip(ruta.Skip(1)), par => Assert.True(Mathf.Abs(par.First.x - par.Second.x) <= 1 && Mathf.Abs(par.First.y - par.Second.y) <= 1));
@@ -231,7 +231,7 @@ public class Reglas
     {
         Jugar();
         int Corazones() => Object.FindObjectsOfType<Transform>().Count(t => t.name == "Corazon(Clone)");
-        foreach ((float porcentaje, int corazones) in new[] { (0.8f, 4), (0.81f, 5), (0.01f, 1), (0f, 0) })
+        foreach ((float porcentaje, int corazones) in new[] { (0.8f, 4), (0.81f, 5), (0.6f, 3), (0.01f, 1), (0f, 0) })
         {
             Jugador.eventoVida.LlamadaEventoVidaCambiada(porcentaje, (int)(porcentaje * 100));
             Frames(1);
