@@ -166,6 +166,8 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
             case GameState.juegoPerdido:
                 if (gameStateAnterior != GameState.juegoPerdido)
                 {
+                    // Para los mensajes, fades y cambios de nivel que aun estan en marcha
+                    StopAllCoroutines();
                     StartCoroutine(JuegoPerdido());
                 }
                 break;

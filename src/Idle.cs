@@ -22,6 +22,12 @@ public class Idle : MonoBehaviour
         idleEvent.EnIdle += IdleEvent_EnIdle;
     }
 
+    private void OnDisable()
+    {
+        // Des-subscribirse al evento 'enIdle'
+        idleEvent.EnIdle -= IdleEvent_EnIdle;
+    }
+
     /// <summary>
     /// Idle stops the body at once: velocity is set to zero rather than eased down, so any speed
     /// set earlier is dropped.

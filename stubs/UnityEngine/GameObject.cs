@@ -233,6 +233,17 @@ namespace UnityEngine
                 rutina.terminada = true;
             }
         }
+
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine rutina in Motor.corrutinas)
+            {
+                if (rutina.dueno == this)
+                {
+                    rutina.terminada = true;
+                }
+            }
+        }
     }
 
     public class ScriptableObject : Object
