@@ -162,7 +162,7 @@ public class DispararArma : MonoBehaviour
             float municionVelocidad = Random.Range(municionActual.minVelocidadMunicion, municionActual.maxVelocidadMunicion);
 
             // Obtener componente municion del pool
-            IDisparable municion = (IDisparable)SingletonMonoBehaviour<PoolManager>.Instance.ReutilizarComponente(municionPrefab, armaActiva.GetPosicionDisparo(), Quaternion.identity);
+            IDisparable municion = (IDisparable)PoolManager.Instance.ReutilizarComponente(municionPrefab, armaActiva.GetPosicionDisparo(), Quaternion.identity);
 
             // Inicializar municion
             municion.InicializarMunicion(municionActual, anguloAim, anguloAimArma, municionVelocidad, vectorDireccionAimArma, false);

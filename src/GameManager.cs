@@ -206,7 +206,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         salaBoss = null;
 
         // Loop por los diccionarios de las salas en el dungeonBuilder
-        foreach (KeyValuePair<string,Sala> kvp in SingletonMonoBehaviour<DungeonBuilder>.Instance.diccionarioDungeonBuilder)
+        foreach (KeyValuePair<string,Sala> kvp in DungeonBuilder.Instance.diccionarioDungeonBuilder)
         {
             if(kvp.Value.tipoNodoSala.esBossRoom)
             {
@@ -263,7 +263,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
     private void PlayNivelDungeon(int indiceListaNivelesDungeon)
     {
         // GENERAR NIVEL PASANDOLE EL OBJETOS SPAWN CON LOS NODOS DEL NIVEL
-        bool nivelDungeonCreada = SingletonMonoBehaviour<DungeonBuilder>.Instance.GenerarDungeon(listaNivelesDungeon[indiceListaNivelesDungeon]);
+        bool nivelDungeonCreada = DungeonBuilder.Instance.GenerarDungeon(listaNivelesDungeon[indiceListaNivelesDungeon]);
 
 
         if(!nivelDungeonCreada)

@@ -43,9 +43,9 @@ public class SpawnerEnemigos : SingletonMonoBehaviour<SpawnerEnemigos>
 
         // Both the count and the parameters depend on the current dungeon level, so the same room
         // spawns differently per level.
-        enemigosASpawnear = salaActual.GetNumeroDeEnemigosQueSpawnear(SingletonMonoBehaviour<GameManager>.Instance.GetNivelActual());
+        enemigosASpawnear = salaActual.GetNumeroDeEnemigosQueSpawnear(GameManager.Instance.GetNivelActual());
 
-        parametrosSpawnEnemigosSala = salaActual.GetParametrosSpawnEnemigosSala(SingletonMonoBehaviour<GameManager>.Instance.GetNivelActual());
+        parametrosSpawnEnemigosSala = salaActual.GetParametrosSpawnEnemigosSala(GameManager.Instance.GetNivelActual());
 
         // A room with nothing to spawn is marked clear at once and its doors are never locked.
         if (enemigosASpawnear == 0)
@@ -71,15 +71,15 @@ public class SpawnerEnemigos : SingletonMonoBehaviour<SpawnerEnemigos>
     private void SpawnearEnemigos()
     {
         // ESTADO DE JUEGO ATACANDO A LOS ENEMIGOS
-        if (SingletonMonoBehaviour<GameManager>.Instance.gameState == GameState.bossStage)
+        if (GameManager.Instance.gameState == GameState.bossStage)
         {
-            SingletonMonoBehaviour<GameManager>.Instance.gameStateAnterior = GameState.bossStage;
-            SingletonMonoBehaviour<GameManager>.Instance.gameState = GameState.atacandoBoss;
+            GameManager.Instance.gameStateAnterior = GameState.bossStage;
+            GameManager.Instance.gameState = GameState.atacandoBoss;
         }
-        else if (SingletonMonoBehaviour<GameManager>.Instance.gameState == GameState.jugandoNivel)
+        else if (GameManager.Instance.gameState == GameState.jugandoNivel)
         {
-            SingletonMonoBehaviour<GameManager>.Instance.gameStateAnterior = GameState.jugandoNivel;
-            SingletonMonoBehaviour<GameManager>.Instance.gameState = GameState.atacandoEnemigos;
+            GameManager.Instance.gameStateAnterior = GameState.jugandoNivel;
+            GameManager.Instance.gameState = GameState.atacandoEnemigos;
         }
 
         // Spawning runs as a coroutine so waves can wait on the concurrent cap without blocking
@@ -138,7 +138,7 @@ public class SpawnerEnemigos : SingletonMonoBehaviour<SpawnerEnemigos>
         enemigosSpawneadosHastaAhora++;
         contadorEnemigosActuales++;
 
-        NivelDungeonSO nivelDungeonActual = SingletonMonoBehaviour<GameManager>.Instance.GetNivelActual();
+        NivelDungeonSO nivelDungeonActual = GameManager.Instance.GetNivelActual();
         GameObject enemigo = Instantiate(detallesEnemigo.prefabEnemigo, posicion, Quaternion.identity, transform);
 
         enemigo.GetComponent<Enemigo>().InicializarEnemigo(detallesEnemigo, enemigosSpawneadosHastaAhora, nivelDungeonActual);
@@ -168,15 +168,15 @@ public class SpawnerEnemigos : SingletonMonoBehaviour<SpawnerEnemigos>
 
             // Restores the calm state matching the one left in SpawnearEnemigos, keeping normal
             // rooms and the boss room apart.
-            if (SingletonMonoBehaviour<GameManager>.Instance.gameState == GameState.atacandoEnemigos)
+            if (GameManager.Instance.gameState == GameState.atacandoEnemigos)
             {
-                SingletonMonoBehaviour<GameManager>.Instance.gameState = GameState.jugandoNivel;
-                SingletonMonoBehaviour<GameManager>.Instance.gameStateAnterior = GameState.atacandoEnemigos;
+                GameManager.Instance.gameState = GameState.jugandoNivel;
+                GameManager.Instance.gameStateAnterior = GameState.atacandoEnemigos;
             }
-            else if (SingletonMonoBehaviour<GameManager>.Instance.gameState == GameState.atacandoBoss)
+            else if (GameManager.Instance.gameState == GameState.atacandoBoss)
             {
-                SingletonMonoBehaviour<GameManager>.Instance.gameState = GameState.bossStage;
-                SingletonMonoBehaviour<GameManager>.Instance.gameStateAnterior = GameState.atacandoBoss;
+                GameManager.Instance.gameState = GameState.bossStage;
+                GameManager.Instance.gameStateAnterior = GameState.atacandoBoss;
             }
 
             // DESBLOQUEAR LAS PUERTAS TRAS UN RETRASO

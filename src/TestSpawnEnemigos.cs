@@ -32,7 +32,7 @@ public class TestSpawnEnemigos : MonoBehaviour
             }
         }
 
-        RoomTemplateSO roomTemplateSO = SingletonMonoBehaviour<DungeonBuilder>.Instance.GetRoomTemplate(salaCambiadaEventArgs.sala.idPlantilla);
+        RoomTemplateSO roomTemplateSO = DungeonBuilder.Instance.GetRoomTemplate(salaCambiadaEventArgs.sala.idPlantilla);
  
         // Rooms without a template keep the previous helper, so T spawns from the last known list.
         if (roomTemplateSO != null)
