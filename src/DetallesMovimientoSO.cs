@@ -25,14 +25,14 @@ public class DetallesMovimientoSO : ScriptableObject
     /// </summary>
     public float GetVelocidadMovimiento()
     {
-        if (this.minVelocidadMovimiento == this.maxVelocidadMovimiento)
+        if (minVelocidadMovimiento == maxVelocidadMovimiento)
         {
-            return this.minVelocidadMovimiento;
+            return minVelocidadMovimiento;
         }
         else
         {
             // Random.Range() en flotantes, para que incluya el máximo y el mínimo
-            return Random.Range(this.minVelocidadMovimiento, this.maxVelocidadMovimiento);
+            return Random.Range(minVelocidadMovimiento, maxVelocidadMovimiento);
         }
     }
 }

@@ -20,7 +20,7 @@ public class GraficoNodoSalaSO : ScriptableObject
 
 	private void Awake()
 	{
-		this.LoadDiccionarioNodoSala();
+		LoadDiccionarioNodoSala();
 	}
 
 	// Cargar el diccionario con los nodos desde la lista 'listaNodosSala'
@@ -44,7 +44,7 @@ public class GraficoNodoSalaSO : ScriptableObject
 	{
 		// Linear scan in list order: with several nodes of one type, only the first is ever
 		// returned.
-		foreach(NodoSalaSO nodoSala in this.listaNodosSala)
+		foreach(NodoSalaSO nodoSala in listaNodosSala)
 		{
 			if(nodoSala.tipoNodoSala == tipoNodoSala)
 			{
@@ -63,7 +63,7 @@ public class GraficoNodoSalaSO : ScriptableObject
 		// yields null.
 		foreach (string hijoId in nodoPadre.listaNodoSalaHijoID)
 		{
-			yield return this.GetNodoSala(hijoId);
+			yield return GetNodoSala(hijoId);
 		}
 	}
 
@@ -73,9 +73,9 @@ public class GraficoNodoSalaSO : ScriptableObject
 	public NodoSalaSO GetNodoSala(string idNodo)
 	{
 
-		if (diccionarioNodoSala.TryGetValue(idNodo, out NodoSalaSO value))
+		if (diccionarioNodoSala.TryGetValue(idNodo, out NodoSalaSO nodoSala))
 		{
-			return value;
+			return nodoSala;
 		}
 		return null;
 	}

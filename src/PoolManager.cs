@@ -76,7 +76,7 @@ public class PoolManager : SingletonMonoBehaviour<PoolManager>
 
             {
 
-                GameObject newObject = Instantiate(prefab, parentGameObject.transform) as GameObject;
+                GameObject newObject = Instantiate(prefab, parentGameObject.transform);
 
                 newObject.SetActive(false);
 
