@@ -92,7 +92,7 @@ public class AnimarPersonaje : MonoBehaviour
     {
         personaje.animator.SetBool(Settings.rollDown, false);
         personaje.animator.SetBool(Settings.rollRight, false);
-        personaje.animator.SetBool(Settings.rolllLeft, false);
+        personaje.animator.SetBool(Settings.rollLeft, false);
         personaje.animator.SetBool(Settings.rollUp, false);
     }
 
@@ -114,7 +114,7 @@ public class AnimarPersonaje : MonoBehaviour
             }
             else if (movimientoAPosicionArgs.direccionMovimiento.x < 0)
             {
-                personaje.animator.SetBool(Settings.rolllLeft, true);
+                personaje.animator.SetBool(Settings.rollLeft, true);
             }
             else if (movimientoAPosicionArgs.direccionMovimiento.y > 0)
             {

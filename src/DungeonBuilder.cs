@@ -368,7 +368,7 @@ public class DungeonBuilder : SingletonMonoBehaviour<DungeonBuilder>
         Vector2Int posicionPuertaPadre = salaPadre.limiteInferior + puertaPadre.position - salaPadre.limiteInferiorPlantilla;
 
         //Puerta posición global del hijo
-        Vector2Int posicionliminfoplantillahijo = sala.limiteInferiorPlantilla;
+        Vector2Int limiteInferiorPlantillaHijo = sala.limiteInferiorPlantilla;
         // Both the doorway position and the template lower bound are in the template's local tile
         // coordinates.
         Vector2Int posicionPuertaHijo = puertaHijo.position;
@@ -410,7 +410,7 @@ public class DungeonBuilder : SingletonMonoBehaviour<DungeonBuilder>
         }
 
         //Corregimos cual es la puerta de entrada a la habitación
-        sala.limiteInferior = posicionPuertaPadre + correctorEntradaDeLaSala + posicionliminfoplantillahijo - posicionPuertaHijo;
+        sala.limiteInferior = posicionPuertaPadre + correctorEntradaDeLaSala + limiteInferiorPlantillaHijo - posicionPuertaHijo;
         // Keeps the template's size. For example, a template from (0,0) to (9,8) placed at (6,-4)
         // ends at (15,4).
         sala.limiteSuperior = sala.limiteInferior + sala.limiteSuperiorPlantilla - sala.limiteInferiorPlantilla;
@@ -480,9 +480,9 @@ public class DungeonBuilder : SingletonMonoBehaviour<DungeonBuilder>
     private Sala ComprobarSuperposicionSala(Sala salaPrueba)
     {
         //Iterar a traves de las salas del diccionario
-        foreach (KeyValuePair<string, Sala> dictionare in diccionarioDungeonBuilder)
+        foreach (KeyValuePair<string, Sala> keyvaluepair in diccionarioDungeonBuilder)
         {
-            Sala salaActual = dictionare.Value;
+            Sala salaActual = keyvaluepair.Value;
 
             // Skips the room itself and any unplaced entries. Only placed rooms are ever added, so
             // in practice this only excludes the same id.

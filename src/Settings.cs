@@ -17,7 +17,7 @@ public static class Settings
     public static int isMoving = Animator.StringToHash("isMoving");
     public static int rollUp = Animator.StringToHash("rollUp");
     public static int rollRight = Animator.StringToHash("rollRight");
-    public static int rolllLeft = Animator.StringToHash("rollLeft");
+    public static int rollLeft = Animator.StringToHash("rollLeft");
     public static int rollDown = Animator.StringToHash("rollDown");
 
     /// <summary>

@@ -50,11 +50,11 @@ public class UIVida : MonoBehaviour
 
         // Compute how many numbers of hearts out of 5 to display 
         // Número de corazones de un personaje 
-        int bactualMenos5Corazones = Mathf.CeilToInt(eventoVidaArgs.porcentajeVida * 5);
+        int numeroCorazones = Mathf.CeilToInt(eventoVidaArgs.porcentajeVida * 5);
 
 
         // Cada corazón representa un 20% de la vida del personaje
-        for(int i = 0; i < bactualMenos5Corazones; i++)
+        for(int i = 0; i < numeroCorazones; i++)
         {
             GameObject corazon = Instantiate(GameResources.Instance.prefabCorazon, transform);
             // Hearts are laid out left to right, 16 units apart.
